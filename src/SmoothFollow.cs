@@ -4,7 +4,7 @@ using Boo.Lang;
 using UnityEngine;
 
 [Serializable]
-public class FollowTransform : MonoBehaviour
+public class SmoothFollow : MonoBehaviour
 {
 	public Transform target;
 
@@ -14,7 +14,7 @@ public class FollowTransform : MonoBehaviour
 
 	private float yVelocity;
 
-	public FollowTransform()
+	public SmoothFollow()
 	{
 		smooth = 0.3f;
 		distance = 5f;
