@@ -68,7 +68,7 @@ public class PlayerCar_Script : MonoBehaviour
 	}
 	public virtual void Pasa_turbo(float valor)
 	{
-		parametro_turbo = (int)valor;
+		turbo = (int)valor;
 	}
 	public virtual void Pasa_acelerador(float valor)
 	{

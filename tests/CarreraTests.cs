@@ -94,6 +94,17 @@ public class CarreraTests : Prueba
 		Assert.Empty(PlayerPrefs.keys);
 	}
 
+	// With turbo on, a gear change leaves the engine torque as it was.
+	[Theory]
+	[InlineData(1, 1400)]
+	[InlineData(0, 500)]
+	public void Turbo(int turbo, float par)
+	{
+		Correr("race", $"wait 4.5\nsend Pasa_acelerador 1\nrpm 300\nwait 0.1\nsend Pasa_turbo {turbo}\nrpm 900\nwait 0.1");
+		Assert.Equal(2, variables_globales.marcha);
+		Assert.Equal(par / 2.5f, Rueda("FrontLeftWheel").motorTorque);
+	}
+
 	// Speed is rpm / 12; inside a band the band's gear wins, outside ShiftGears' choice stands.
 	[Theory]
 	[InlineData(720, 2)]   // 60: band of gear 1
