@@ -59,7 +59,6 @@ namespace UnityEngine
 		public Component GetComponent(string type) => gameObject.GetComponent(type);
 		public AudioSource audio => gameObject.audio;
 		public Rigidbody rigidbody => gameObject.rigidbody;
-		public GUIText guiText => gameObject.guiText;
 	}
 
 	public class Behaviour : Component

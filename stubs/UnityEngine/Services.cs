@@ -35,9 +35,9 @@ namespace UnityEngine
 		public static void LoadLevel(string name) => levelRequested = name;
 	}
 
+	// 800 x 480.
 	public static class Screen
 	{
-		public static int width => 800;
 		public static int height => 480;
 	}
 
@@ -53,16 +53,17 @@ namespace UnityEngine
 			set { archivo = value; claves = null; }
 		}
 
-		public static IReadOnlyDictionary<string, string> keys => claves ??= File.Exists(archivo)
+		static Dictionary<string, string> Claves => claves ??= File.Exists(archivo)
 			? File.ReadAllLines(archivo).Select(l => l.Split('\t', 2)).ToDictionary(p => p[0], p => p[1])
 			: new Dictionary<string, string>();
 
-		public static string GetString(string key) => keys.TryGetValue(key, out string v) ? v : "";
+		public static IReadOnlyDictionary<string, string> keys => Claves;
+
+		public static string GetString(string key) => Claves.TryGetValue(key, out string v) ? v : "";
 
 		public static void SetString(string key, string value)
 		{
-			_ = keys;
-			claves[key] = value;
+			Claves[key] = value;
 			Guardar();
 		}
 
