@@ -21,6 +21,7 @@ public GameObject amarillo2;
 public GameObject verde2;
 
 int sonado_salida =0;
+int pitidos =0;
 
 public static float startTime;
 public static string tiempo_cronometro_mejor = "30000000";
@@ -158,16 +159,18 @@ public void Awake() {
 					 rojo.active = false;
 					rojo2.active = false;
 				 } 
-				 if (t >= -2 && t < -1.9f ) {
+				 if (t >= -2 && pitidos == 0 ) {
 					AUDIO2.Play ();
+					pitidos =1;
 				 }
 				 if (t >= -1) {
 					amarillo.active = false;
 					amarillo2.active = false;
 					rojo.active = true;
 					rojo2.active = true;
-				 	if (t < -0.9f) {
+				 	if (pitidos == 1) {
 						AUDIO2.Play ();
+						pitidos =2;
 						}
 				 } else {
 					amarillo.active = true;
@@ -373,7 +376,7 @@ public void Awake() {
 		GUI.BeginGroup (new Rect(0, 0, 800, 600));
 			GUI.Box (new Rect(0, 0, 800, 600), string.Empty);
 			GUI.DrawTexture ( new Rect (0, 0, 800, 480),      fondomenuTexture);
-	        GUI.Label(new Rect(10, 100, 450, 80),"...");
+	        GUI.Label(new Rect(10, 100, 450, 80),mensaje);
 			if (GUI.Button (new Rect(10, 300, 250, 60), "EXIT")) {
 							cronometro_parado = 0;
 							validacion = 0;
@@ -420,6 +423,7 @@ hs_get=new WWW (url);
             yield return hs_get;
             if (!string.IsNullOrEmpty (hs_get.error)) {
                 mensaje = ("ERROR:FAILED CONNECTION ");
+                validacion = 10;
             } else {
             	mensaje=hs_get.text ;
             	validacion = 2;

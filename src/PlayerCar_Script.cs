@@ -44,6 +44,7 @@ public class PlayerCar_Script : MonoBehaviour
 		variables_globales.rot_x = transform.rotation.x;
 		variables_globales.rot_y = transform.rotation.y;
 		variables_globales.rot_z = transform.rotation.z;
+		variables_globales.rot_w = transform.rotation.w;
 		Vector3 centro_masa = GetComponent<Rigidbody>().centerOfMass;
 		centro_masa.y = -1.4f;
 		GetComponent<Rigidbody>().centerOfMass = centro_masa;
@@ -255,8 +256,7 @@ public class PlayerCar_Script : MonoBehaviour
 		}
 	}
 	/// <summary>
-	/// Restores the last checkpoint. Only the quaternion's x, y and z are copied back, and w stays
-	/// from the current rotation.
+	/// Restores the last checkpoint's position and rotation.
 	/// </summary>
 	public virtual IEnumerator reinicia_posicion()
 	{
@@ -275,8 +275,7 @@ public class PlayerCar_Script : MonoBehaviour
 		rotacion = transform.rotation;
 		rotacion.y = variables_globales.rot_y;
 		transform.rotation = rotacion;
-		rotacion = transform.rotation;
-		rotacion.z = variables_globales.rot_z;
+		rotacion = new Quaternion(variables_globales.rot_x, variables_globales.rot_y, variables_globales.rot_z, variables_globales.rot_w);
 		transform.rotation = rotacion;
 		GetComponent<Rigidbody>().velocity = Vector3.zero;
 		GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
@@ -312,6 +311,7 @@ public class PlayerCar_Script : MonoBehaviour
 			variables_globales.rot_x = transform.rotation.x;
 			variables_globales.rot_y = transform.rotation.y;
 			variables_globales.rot_z = transform.rotation.z;
+			variables_globales.rot_w = transform.rotation.w;
 		}
 		SmoothFollow seguimiento;
 		if (other.gameObject.tag == "META")

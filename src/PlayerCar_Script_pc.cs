@@ -90,13 +90,13 @@ public class PlayerCar_Script_pc : MonoBehaviour
 	public virtual void Start()
 	{
 		// The spawn point is the first checkpoint, so a reset before any waypoint returns here.
-		// Only x, y and z of the rotation quaternion are stored.
 		variables_globales.pos_x = transform.position.x;
 		variables_globales.pos_y = transform.position.y;
 		variables_globales.pos_z = transform.position.z;
 		variables_globales.rot_x = transform.rotation.x;
 		variables_globales.rot_y = transform.rotation.y;
 		variables_globales.rot_z = transform.rotation.z;
+		variables_globales.rot_w = transform.rotation.w;
 		// A lower centre of mass makes the car harder to tip over in corners.
 		Vector3 centerOfMass = base.rigidbody.centerOfMass;
 		centerOfMass.y = -1.4f;
@@ -275,6 +275,7 @@ public class PlayerCar_Script_pc : MonoBehaviour
 			variables_globales.rot_x = transform.rotation.x;
 			variables_globales.rot_y = transform.rotation.y;
 			variables_globales.rot_z = transform.rotation.z;
+			variables_globales.rot_w = transform.rotation.w;
 		}
 		if (other.gameObject.tag == "META")
 		{
@@ -307,8 +308,7 @@ public class PlayerCar_Script_pc : MonoBehaviour
 		Quaternion rotation2 = transform.rotation;
 		rotation2.y = variables_globales.rot_y;
 		transform.rotation = rotation2;
-		Quaternion rotation3 = transform.rotation;
-		rotation3.z = variables_globales.rot_z;
+		Quaternion rotation3 = new Quaternion(variables_globales.rot_x, variables_globales.rot_y, variables_globales.rot_z, variables_globales.rot_w);
 		transform.rotation = rotation3;
 		base.rigidbody.velocity = Vector3.zero;
 		base.rigidbody.angularVelocity = Vector3.zero;

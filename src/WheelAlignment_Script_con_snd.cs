@@ -40,7 +40,8 @@ public class WheelAlignment_Script_con_snd : MonoBehaviour
 		RotationValue += CorrespondingCollider.rpm * 6f * Time.deltaTime;
 		WheelHit hit = default(WheelHit);
 		CorrespondingCollider.GetGroundHit(out hit);
-		// The brake and slip sounds share one AudioSource, so stopping either one silences both.
+		// The brake and slip sounds share one AudioSource, so stopping either one silences both
+		// and clears both flags, and a sound whose condition still holds starts again.
 		// The flags stop Play from restarting every frame.
 		if (variables_globales.frenando == 1 && hitInfo.collider)
 		{
@@ -54,6 +55,7 @@ public class WheelAlignment_Script_con_snd : MonoBehaviour
 		{
 			audio.Stop();
 			sonando = 0;
+			sonando_derrape = 0;
 		}
 		if (!(Mathf.Abs(hit.sidewaysSlip) <= 3f))
 		{
@@ -67,6 +69,7 @@ public class WheelAlignment_Script_con_snd : MonoBehaviour
 		{
 			audio.Stop();
 			sonando_derrape = 0;
+			sonando = 0;
 		}
 	}
 }

@@ -30,6 +30,7 @@ static public float pos_z;
 static public float rot_x;
 static public float rot_y;
 static public float rot_z;
+static public float rot_w;
 static public string nombre_pais_elegido_para_competir = string.Empty;
 static public float vol_musica = 5;
 static public float vol_efectos = 5;

@@ -87,6 +87,9 @@ public class CarreraTests : Prueba
 		Assert.Equal(1, variables_globales.frenando);
 		Orden("release DownArrow\nwait 0.02");
 		Assert.Equal(0, Rueda("BackLeftWheel").brakeTorque);
+		Objeto("coche").transform.rotation = Quaternion.Euler(0, 180, 0);
+		Orden("key x\nwait 0.02");
+		Assert.Equal(Quaternion.identity, Objeto("coche").transform.rotation);
 		Orden("key space\nwait 0.02");
 		Assert.Equal("0", Application.levelRequested);
 		Assert.Equal(Time.time, CRONOMETRO.startTime, 2);
@@ -137,10 +140,13 @@ public class CarreraTests : Prueba
 		Correr("race", "wait 0.1");
 		var coche = Objeto("coche").transform;
 		coche.position = new Vector3(3, 0, 40);
+		coche.rotation = Quaternion.Euler(0, 90, 0);
 		Orden("enter WAYPOINT");
 		coche.position = new Vector3(9, 1, 80);
+		coche.rotation = Quaternion.Euler(0, 180, 0);
 		Orden("key x\nwait 0.1");
 		Assert.Equal("(3.00, 0.00, 40.00)", coche.position.ToString());
+		Assert.Equal("(0.00, 90.00, 0.00)", coche.eulerAngles.ToString());
 		Assert.True(coche.rigidbody.isKinematic);
 		Orden("wait 0.5");
 		Assert.False(coche.rigidbody.isKinematic);

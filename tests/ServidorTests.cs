@@ -77,7 +77,7 @@ public class ServidorTests : Prueba, IDisposable
 		Assert.StartsWith("ERROR: ", Objeto("pilotos").guiText.text);
 		Assert.StartsWith("ERROR: ", Objeto("cronos").guiText.text);
 		var pantalla = Correr("race", "set normal_multiplayer 1\nset mejor_tiempo_multijugador 00190700\nwait 5\nenter META\nwait 0.5\nshow");
-		Assert.Contains("label: SAVING NEW RECORD...", pantalla);
-		Assert.DoesNotContain("SAVED", pantalla);
+		Assert.Contains("label: ERROR:FAILED CONNECTION \n", pantalla);
+		Assert.Contains("load level Login_usuario", Orden("click EXIT\nwait 0.02\nshow"));
 	}
 }
