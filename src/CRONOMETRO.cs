@@ -222,7 +222,7 @@ public void Awake() {
 				         
         } else {
         	tiempo_cronometro_mejor_con_formato = PlayerPrefs.GetString ("Tiempo_pista"+variables_globales.pista_actual+"con_formato");
-        	GUI.Label(new Rect(95,Screen.height-57,220,220), string.Empty +tiempo_cronometro_con_formato);
+        	GUI.Label(new Rect(95,Screen.height-57,220,220), tiempo_cronometro_con_formato);
         	if (variables_globales.normal_multiplayer == 0 ) {
             	GUI.Label(new Rect(95,Screen.height-32,400,220), tiempo_cronometro_mejor_con_formato);
 				}

@@ -40,7 +40,7 @@ public class DBListato_tiempos : MonoBehaviour
         GUI.skin = MenuSkin;
         pilotos.guiText.text = mensaje;
         cronos.guiText.text = mensaje_tiempos;
-        stringToEdit = GUI.TextField(new Rect((float)500, (float)200, (float)200, (float)100), stringToEdit, 22);
+        stringToEdit = GUI.TextField(new Rect(500, 200, 200, 100), stringToEdit, 22);
     }
 
     public virtual IEnumerator resultado()

@@ -25,7 +25,7 @@ public class DBLogin : MonoBehaviour
 
     public virtual void OnGUI()
     {
-        GUI.Box(new Rect((float)10, (float)10, (float)500, (float)400), mensaje);
+        GUI.Box(new Rect(10, 10, 500, 400), mensaje);
     }
 
     public virtual IEnumerator resultado()

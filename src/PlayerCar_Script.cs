@@ -198,10 +198,10 @@ public class PlayerCar_Script : MonoBehaviour
 		}
 		acel_x = Input.acceleration.y;
 		// Pitch is |RPM| / 675 + 0.1, capped at 5; 2700 RPM gives 4.1.
-		GetComponent<AudioSource>().pitch = Mathf.Abs((EngineRPM / 25 / 27)) + (float)((0.1));
+		GetComponent<AudioSource>().pitch = Mathf.Abs((EngineRPM / 25 / 27)) + 0.1f;
 		if (!(GetComponent<AudioSource>().pitch <= 5))
 		{
-			GetComponent<AudioSource>().pitch = (float)5;
+			GetComponent<AudioSource>().pitch = 5;
 		}
 		// Drive torque and steering are reapplied each frame only once the countdown reaches 0,
 		// using the last accelerator value.
@@ -211,8 +211,8 @@ public class PlayerCar_Script : MonoBehaviour
 			FrontRightWheel.motorTorque = EngineTorque / GearRatio[CurrentGear] * valor_recogido;
 			// Steering is strength times negated tilt times sensitivity; 5.5 with tilt −0.5 and
 			// sensitivity 1 gives 2.75.
-			FrontLeftWheel.steerAngle = (float)(fuerza_volante * -acel_x) * variables_globales.sens_acelerometro;
-			FrontRightWheel.steerAngle = (float)(fuerza_volante * -acel_x) * variables_globales.sens_acelerometro;
+			FrontLeftWheel.steerAngle = fuerza_volante * -acel_x * variables_globales.sens_acelerometro;
+			FrontRightWheel.steerAngle = fuerza_volante * -acel_x * variables_globales.sens_acelerometro;
 		}
 		// At −1, speeds from 0 to 50 (ends excluded) brake at 100, speeds above 50 brake at 130
 		// and set frenando to 1, and exactly 50 or below 0 release the brakes.
@@ -220,38 +220,38 @@ public class PlayerCar_Script : MonoBehaviour
 		{
 			if (!(FrontLeftWheel.rpm / 12 >= 50) && !(FrontLeftWheel.rpm / 12 <= 0))
 			{
-				FrontLeftWheel.brakeTorque = (float)100;
-				FrontRightWheel.brakeTorque = (float)100;
-				BackRightWheel.brakeTorque = (float)100;
-				BackLeftWheel.brakeTorque = (float)100;
+				FrontLeftWheel.brakeTorque = 100;
+				FrontRightWheel.brakeTorque = 100;
+				BackRightWheel.brakeTorque = 100;
+				BackLeftWheel.brakeTorque = 100;
 				variables_globales.frenando = 0;
 			}
 			else
 			{
 				if (!(FrontLeftWheel.rpm / 12 <= 50))
 				{
-					FrontLeftWheel.brakeTorque = (float)130;
-					FrontRightWheel.brakeTorque = (float)130;
-					BackLeftWheel.brakeTorque = (float)130;
-					BackRightWheel.brakeTorque = (float)130;
+					FrontLeftWheel.brakeTorque = 130;
+					FrontRightWheel.brakeTorque = 130;
+					BackLeftWheel.brakeTorque = 130;
+					BackRightWheel.brakeTorque = 130;
 					variables_globales.frenando = 1;
 				}
 				else
 				{
-					FrontLeftWheel.brakeTorque = (float)0;
-					FrontRightWheel.brakeTorque = (float)0;
-					BackLeftWheel.brakeTorque = (float)0;
-					BackRightWheel.brakeTorque = (float)0;
+					FrontLeftWheel.brakeTorque = 0;
+					FrontRightWheel.brakeTorque = 0;
+					BackLeftWheel.brakeTorque = 0;
+					BackRightWheel.brakeTorque = 0;
 					variables_globales.frenando = 0;
 				}
 			}
 		}
 		else
 		{
-			FrontLeftWheel.brakeTorque = (float)0;
-			FrontRightWheel.brakeTorque = (float)0;
-			BackLeftWheel.brakeTorque = (float)0;
-			BackRightWheel.brakeTorque = (float)0;
+			FrontLeftWheel.brakeTorque = 0;
+			FrontRightWheel.brakeTorque = 0;
+			BackLeftWheel.brakeTorque = 0;
+			BackRightWheel.brakeTorque = 0;
 			variables_globales.frenando = 0;
 		}
 	}
@@ -360,6 +360,6 @@ public class PlayerCar_Script : MonoBehaviour
 		}
 		// Publishes the same rpm / 12 speed and the gear counted from 1.
 		variables_globales.km = UnityBuiltins.parseInt(FrontLeftWheel.rpm / 12);
-		variables_globales.marcha = UnityBuiltins.parseInt(CurrentGear + 1);
+		variables_globales.marcha = CurrentGear + 1;
 	}
 }

@@ -220,34 +220,34 @@ public class PlayerCar_Script_pc : MonoBehaviour
 		}
 		if (!Input.GetKey(KeyCode.DownArrow))
 		{
-			FrontLeftWheel.brakeTorque = 0u;
-			FrontRightWheel.brakeTorque = 0u;
-			BackLeftWheel.brakeTorque = 0u;
-			BackRightWheel.brakeTorque = 0u;
+			FrontLeftWheel.brakeTorque = 0f;
+			FrontRightWheel.brakeTorque = 0f;
+			BackLeftWheel.brakeTorque = 0f;
+			BackRightWheel.brakeTorque = 0f;
 			variables_globales.frenando = 0;
 		}
 		else if (!(FrontLeftWheel.rpm / 12f >= 50f) && !(FrontLeftWheel.rpm / 12f <= 0f))
 		{
-			FrontLeftWheel.brakeTorque = 100u;
-			FrontRightWheel.brakeTorque = 100u;
-			BackRightWheel.brakeTorque = 100u;
-			BackLeftWheel.brakeTorque = 100u;
+			FrontLeftWheel.brakeTorque = 100f;
+			FrontRightWheel.brakeTorque = 100f;
+			BackRightWheel.brakeTorque = 100f;
+			BackLeftWheel.brakeTorque = 100f;
 			variables_globales.frenando = 0;
 		}
 		else if (!(FrontLeftWheel.rpm / 12f <= 50f))
 		{
-			FrontLeftWheel.brakeTorque = 130u;
-			FrontRightWheel.brakeTorque = 130u;
-			BackLeftWheel.brakeTorque = 130u;
-			BackRightWheel.brakeTorque = 130u;
+			FrontLeftWheel.brakeTorque = 130f;
+			FrontRightWheel.brakeTorque = 130f;
+			BackLeftWheel.brakeTorque = 130f;
+			BackRightWheel.brakeTorque = 130f;
 			variables_globales.frenando = 1;
 		}
 		else
 		{
-			FrontLeftWheel.brakeTorque = 0u;
-			FrontRightWheel.brakeTorque = 0u;
-			BackLeftWheel.brakeTorque = 0u;
-			BackRightWheel.brakeTorque = 0u;
+			FrontLeftWheel.brakeTorque = 0f;
+			FrontRightWheel.brakeTorque = 0f;
+			BackLeftWheel.brakeTorque = 0f;
+			BackRightWheel.brakeTorque = 0f;
 			variables_globales.frenando = 0;
 		}  
 	}
@@ -356,6 +356,6 @@ public class PlayerCar_Script_pc : MonoBehaviour
 		}
 		// Truncates the speed, so 1210 rpm gives km 100. marcha is 1-based.
 		variables_globales.km = UnityBuiltins.parseInt(FrontLeftWheel.rpm / 12f);
-		variables_globales.marcha = UnityBuiltins.parseInt(CurrentGear + 1);
+		variables_globales.marcha = CurrentGear + 1;
 	}
 }

@@ -26,7 +26,7 @@ public class SmoothFollow : MonoBehaviour
 		// target's pitch and roll are ignored.
 		float y = Mathf.SmoothDampAngle(transform.eulerAngles.y, target.eulerAngles.y, ref yVelocity, smooth);
 		Vector3 position = target.position;
-		position += Quaternion.Euler(0f, y, 0f) * new Vector3(0f, 0f, 0f - distance);
+		position += Quaternion.Euler(0f, y, 0f) * new Vector3(0f, 0f, -distance);
 		transform.position = position;
 		transform.LookAt(target);
 	}

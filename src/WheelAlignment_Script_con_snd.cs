@@ -35,7 +35,7 @@ public class WheelAlignment_Script_con_snd : MonoBehaviour
 			// With no ground below, the wheel hangs at full suspension travel.
 			transform.position = vector - CorrespondingCollider.transform.up * CorrespondingCollider.suspensionDistance;
 		}
-		transform.rotation = CorrespondingCollider.transform.rotation * Quaternion.Euler((RotationValue), CorrespondingCollider.steerAngle, 0f);
+		transform.rotation = CorrespondingCollider.transform.rotation * Quaternion.Euler(RotationValue, CorrespondingCollider.steerAngle, 0f);
 		// rpm × 6 is degrees per second (360 / 60); 100 rpm spins 600°/s.
 		RotationValue += CorrespondingCollider.rpm * 6f * Time.deltaTime;
 		WheelHit hit = default(WheelHit);
@@ -59,7 +59,7 @@ public class WheelAlignment_Script_con_snd : MonoBehaviour
 		}
 		if (!(Mathf.Abs(hit.sidewaysSlip) <= 3f))
 		{
-			if ((bool)SlipPrefab && sonando_derrape == 0)
+			if (SlipPrefab && sonando_derrape == 0)
 			{
 				audio.Play();
 				sonando_derrape = 1;

@@ -15,6 +15,5 @@ namespace UnityScript.Lang
 	{
 		public static int parseInt(string value) => int.Parse(value);
 		public static int parseInt(float value) => (int)value;
-		public static int parseInt(int value) => value;
 	}
 }
