@@ -23,7 +23,7 @@ public class DBListato_paises : MonoBehaviour
 
     public GameObject cronos;
 
-    private GUIStyle usuario = default(GUIStyle);
+    private GUIStyle usuario;
 
     public GUISkin MenuSkin;
 

@@ -281,8 +281,7 @@ public class PlayerCar_Script_pc : MonoBehaviour
 		{
 			// At the finish the timer stops, and the main camera stops following the car.
 			CRONOMETRO.cronometro_parado = 1;
-			SmoothFollow smoothFollow = null;
-			smoothFollow = (SmoothFollow)Camera.main.GetComponent("SmoothFollow");
+			SmoothFollow smoothFollow = (SmoothFollow)Camera.main.GetComponent("SmoothFollow");
 			smoothFollow.enabled = false;
 		}
 	}
@@ -296,20 +295,20 @@ public class PlayerCar_Script_pc : MonoBehaviour
 		Vector3 position = transform.position;
 		position.x = variables_globales.pos_x;
 		transform.position = position;
-		Vector3 position2 = transform.position;
-		position2.y = variables_globales.pos_y;
-		transform.position = position2;
-		Vector3 position3 = transform.position;
-		position3.z = variables_globales.pos_z;
-		transform.position = position3;
+		position = transform.position;
+		position.y = variables_globales.pos_y;
+		transform.position = position;
+		position = transform.position;
+		position.z = variables_globales.pos_z;
+		transform.position = position;
 		Quaternion rotation = transform.rotation;
 		rotation.x = variables_globales.rot_x;
 		transform.rotation = rotation;
-		Quaternion rotation2 = transform.rotation;
-		rotation2.y = variables_globales.rot_y;
-		transform.rotation = rotation2;
-		Quaternion rotation3 = new Quaternion(variables_globales.rot_x, variables_globales.rot_y, variables_globales.rot_z, variables_globales.rot_w);
-		transform.rotation = rotation3;
+		rotation = transform.rotation;
+		rotation.y = variables_globales.rot_y;
+		transform.rotation = rotation;
+		rotation = new Quaternion(variables_globales.rot_x, variables_globales.rot_y, variables_globales.rot_z, variables_globales.rot_w);
+		transform.rotation = rotation;
 		base.rigidbody.velocity = Vector3.zero;
 		base.rigidbody.angularVelocity = Vector3.zero;
 		base.rigidbody.isKinematic = true;

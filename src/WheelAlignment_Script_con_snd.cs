@@ -18,7 +18,7 @@ public class WheelAlignment_Script_con_snd : MonoBehaviour
 
 	public virtual void Update()
 	{
-		RaycastHit hitInfo = default(RaycastHit);
+		RaycastHit hitInfo;
 		Vector3 vector = CorrespondingCollider.transform.TransformPoint(CorrespondingCollider.center);
 		// The ray reaches as far as the suspension plus the wheel radius. Hits on the two excluded
 		// tags leave the wheel where it was this frame.
@@ -38,7 +38,7 @@ public class WheelAlignment_Script_con_snd : MonoBehaviour
 		transform.rotation = CorrespondingCollider.transform.rotation * Quaternion.Euler(RotationValue, CorrespondingCollider.steerAngle, 0f);
 		// rpm × 6 is degrees per second (360 / 60); 100 rpm spins 600°/s.
 		RotationValue += CorrespondingCollider.rpm * 6f * Time.deltaTime;
-		WheelHit hit = default(WheelHit);
+		WheelHit hit;
 		CorrespondingCollider.GetGroundHit(out hit);
 		// The brake and slip sounds share one AudioSource, so stopping either one silences both
 		// and clears both flags, and a sound whose condition still holds starts again.
