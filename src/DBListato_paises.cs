@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 using System.Collections;
 using UnityScript.Lang;
 
@@ -48,13 +47,13 @@ public class DBListato_paises : MonoBehaviour
         hs_get = new WWW(url);
         yield return hs_get;
         if (!string.IsNullOrEmpty(hs_get.error))
-            mensaje = RuntimeServices.op_Addition("ERROR: ", hs_get.error);
+            mensaje = "ERROR: " + hs_get.error;
         else
             mensaje = hs_get.text;
         hs_get_tiempos = new WWW(url_tiempos);
         yield return hs_get_tiempos;
         if (!string.IsNullOrEmpty(hs_get_tiempos.error))
-            mensaje_tiempos = RuntimeServices.op_Addition("ERROR: ", hs_get_tiempos.error);
+            mensaje_tiempos = "ERROR: " + hs_get_tiempos.error;
         else
             mensaje_tiempos = hs_get_tiempos.text;
     }

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using Boo.Lang.Runtime;
 using System.Collections;
 using UnityScript.Lang;
 
@@ -34,7 +33,7 @@ public class DBLogin : MonoBehaviour
         yield return hs_get;
         if (!string.IsNullOrEmpty(hs_get.error))
         {
-            mensaje = RuntimeServices.op_Addition("ERROR: ", hs_get.error);
+            mensaje = "ERROR: " + hs_get.error;
         }
         else
         {

@@ -4,7 +4,6 @@ namespace Boo.Lang.Runtime
 {
 	public static class RuntimeServices
 	{
-		public static string op_Addition(string a, string b) => a + b;
 		public static bool EqualityOperator(object a, object b) => Equals(a, b);
 	}
 }
