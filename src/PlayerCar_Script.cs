@@ -33,7 +33,7 @@ public class PlayerCar_Script : MonoBehaviour
 	public float fuerza_volante = 10.0f;
 	public float valor_recogido;
 	private float acel_x;
-	private SmoothFollow script99;
+	private SmoothFollow seguimiento_camara;
 	public virtual void Start()
 	{
 		// The spawn pose is the first checkpoint. Rotation is stored as raw quaternion components,

@@ -62,7 +62,7 @@ public class PlayerCar_Script_pc : MonoBehaviour
 
 	public Texture2D revoluciones;
 
-	private SmoothFollow script99;
+	private SmoothFollow seguimiento_camara;
 
 	private float contador;
 

@@ -19,10 +19,10 @@ public class WheelAlignment_Script_con_snd : MonoBehaviour
 	public virtual void Update()
 	{
 		RaycastHit hitInfo;
-		Vector3 vector = CorrespondingCollider.transform.TransformPoint(CorrespondingCollider.center);
+		Vector3 wheelCenter = CorrespondingCollider.transform.TransformPoint(CorrespondingCollider.center);
 		// The ray reaches as far as the suspension plus the wheel radius. Hits on the two excluded
 		// tags leave the wheel where it was this frame.
-		if (Physics.Raycast(vector, -CorrespondingCollider.transform.up, out hitInfo, CorrespondingCollider.suspensionDistance + CorrespondingCollider.radius))
+		if (Physics.Raycast(wheelCenter, -CorrespondingCollider.transform.up, out hitInfo, CorrespondingCollider.suspensionDistance + CorrespondingCollider.radius))
 		{
 			if (!(hitInfo.collider.tag == "collider_fisico") && !(hitInfo.collider.tag == "collider_pista_1"))
 			{
@@ -33,7 +33,7 @@ public class WheelAlignment_Script_con_snd : MonoBehaviour
 		else
 		{
 			// With no ground below, the wheel hangs at full suspension travel.
-			transform.position = vector - CorrespondingCollider.transform.up * CorrespondingCollider.suspensionDistance;
+			transform.position = wheelCenter - CorrespondingCollider.transform.up * CorrespondingCollider.suspensionDistance;
 		}
 		transform.rotation = CorrespondingCollider.transform.rotation * Quaternion.Euler(RotationValue, CorrespondingCollider.steerAngle, 0f);
 		// rpm × 6 is degrees per second (360 / 60); 100 rpm spins 600°/s.
