@@ -98,13 +98,13 @@ public class PlayerCar_Script_pc : MonoBehaviour
 		variables_globales.rot_z = transform.rotation.z;
 		variables_globales.rot_w = transform.rotation.w;
 		// A lower centre of mass makes the car harder to tip over in corners.
-		Vector3 centerOfMass = base.rigidbody.centerOfMass;
+		Vector3 centerOfMass = rigidbody.centerOfMass;
 		centerOfMass.y = -1.4f;
-		base.rigidbody.centerOfMass = centerOfMass;
+		rigidbody.centerOfMass = centerOfMass;
 		// Volume settings are divided by 10 to reach the 0–1 range of AudioSource; a setting of 7
 		// gives 0.7.
 		Camera.main.audio.volume = variables_globales.vol_musica / 10f;
-		base.audio.volume = variables_globales.vol_efectos / 10f;
+		audio.volume = variables_globales.vol_efectos / 10f;
 		enemigo.audio.volume = variables_globales.vol_efectos / 10f;
 		Ruedasonido.audio.volume = variables_globales.vol_efectos / 10f;
 		Colliderpistasonido.audio.volume = variables_globales.vol_efectos / 10f;
@@ -205,10 +205,10 @@ public class PlayerCar_Script_pc : MonoBehaviour
 		}
 		// Abs keeps the pitch positive when reversing. Example: EngineRPM 2700 gives 2700 / 675 +
 		// 0.1 = 4.1. The pitch is capped at 5.
-		base.audio.pitch = Mathf.Abs(EngineRPM / 25f / 27f) + 0.1f;
-		if (!(base.audio.pitch <= 5f))
+		audio.pitch = Mathf.Abs(EngineRPM / 25f / 27f) + 0.1f;
+		if (!(audio.pitch <= 5f))
 		{
-			base.audio.pitch = 5f;
+			audio.pitch = 5f;
 		}
 		// Throttle and steering are ignored until the countdown reaches 0.
 		if (CRONOMETRO.cuenta_atras == 0)
@@ -309,14 +309,14 @@ public class PlayerCar_Script_pc : MonoBehaviour
 		transform.rotation = rotation;
 		rotation = new Quaternion(variables_globales.rot_x, variables_globales.rot_y, variables_globales.rot_z, variables_globales.rot_w);
 		transform.rotation = rotation;
-		base.rigidbody.velocity = Vector3.zero;
-		base.rigidbody.angularVelocity = Vector3.zero;
-		base.rigidbody.isKinematic = true;
-		base.rigidbody.Sleep();
-		base.rigidbody.Sleep();
-		base.rigidbody.Sleep();
+		rigidbody.velocity = Vector3.zero;
+		rigidbody.angularVelocity = Vector3.zero;
+		rigidbody.isKinematic = true;
+		rigidbody.Sleep();
+		rigidbody.Sleep();
+		rigidbody.Sleep();
 		yield return new WaitForSeconds(0.5f);
-		base.rigidbody.isKinematic = false;
+		rigidbody.isKinematic = false;
 	}
 
 	/// <summary>
