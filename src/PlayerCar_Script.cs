@@ -198,7 +198,7 @@ public class PlayerCar_Script : MonoBehaviour
 		}
 		acel_x = Input.acceleration.y;
 		// Pitch is |RPM| / 675 + 0.1, capped at 5; 2700 RPM gives 4.1.
-		GetComponent<AudioSource>().pitch = Mathf.Abs((EngineRPM / 25 / 27)) + 0.1f;
+		GetComponent<AudioSource>().pitch = Mathf.Abs(EngineRPM / 25 / 27) + 0.1f;
 		if (!(GetComponent<AudioSource>().pitch <= 5))
 		{
 			GetComponent<AudioSource>().pitch = 5;
@@ -317,7 +317,7 @@ public class PlayerCar_Script : MonoBehaviour
 		if (other.gameObject.tag == "META")
 		{
 			CRONOMETRO.cronometro_parado = 1;
-			seguimiento = (SmoothFollow)(Camera.main.GetComponent("SmoothFollow"));
+			seguimiento = (SmoothFollow)Camera.main.GetComponent("SmoothFollow");
 			seguimiento.enabled = false;
 			if (UnityBuiltins.parseInt(CRONOMETRO.tiempo_cronometro) < UnityBuiltins.parseInt(CRONOMETRO.tiempo_cronometro_mejor))
 			{
