@@ -269,14 +269,7 @@ public class PlayerCar_Script : MonoBehaviour
 		posicion = transform.position;
 		posicion.z = variables_globales.pos_z;
 		transform.position = posicion;
-		Quaternion rotacion = transform.rotation;
-		rotacion.x = variables_globales.rot_x;
-		transform.rotation = rotacion;
-		rotacion = transform.rotation;
-		rotacion.y = variables_globales.rot_y;
-		transform.rotation = rotacion;
-		rotacion = new Quaternion(variables_globales.rot_x, variables_globales.rot_y, variables_globales.rot_z, variables_globales.rot_w);
-		transform.rotation = rotacion;
+		transform.rotation = new Quaternion(variables_globales.rot_x, variables_globales.rot_y, variables_globales.rot_z, variables_globales.rot_w);
 		GetComponent<Rigidbody>().velocity = Vector3.zero;
 		GetComponent<Rigidbody>().angularVelocity = Vector3.zero;
 		// The body stays kinematic with zero velocity for half a second so it settles before

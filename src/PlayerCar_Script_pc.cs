@@ -301,14 +301,7 @@ public class PlayerCar_Script_pc : MonoBehaviour
 		position = transform.position;
 		position.z = variables_globales.pos_z;
 		transform.position = position;
-		Quaternion rotation = transform.rotation;
-		rotation.x = variables_globales.rot_x;
-		transform.rotation = rotation;
-		rotation = transform.rotation;
-		rotation.y = variables_globales.rot_y;
-		transform.rotation = rotation;
-		rotation = new Quaternion(variables_globales.rot_x, variables_globales.rot_y, variables_globales.rot_z, variables_globales.rot_w);
-		transform.rotation = rotation;
+		transform.rotation = new Quaternion(variables_globales.rot_x, variables_globales.rot_y, variables_globales.rot_z, variables_globales.rot_w);
 		rigidbody.velocity = Vector3.zero;
 		rigidbody.angularVelocity = Vector3.zero;
 		rigidbody.isKinematic = true;
